@@ -71,7 +71,6 @@ public static class Scene
         }
     }
 
-    // A handler's name calls it as its button would.
     public static void Press(string line)
     {
         var handler = typeof(MainMenuHandler).GetMethod(line, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);

@@ -182,7 +182,10 @@ public class MainMenuHandler : MonoBehaviour
     public void HideHeartShortageAlert()
     {
         // StartCoroutine needs this component's GameObject to be active.
-        StartCoroutine(CRHideHeartShortageAlert());
+        if (coinShortagePanel.activeSelf)
+        {
+            StartCoroutine(CRHideHeartShortageAlert());
+        }
     }
     IEnumerator CRHideHeartShortageAlert()
     {

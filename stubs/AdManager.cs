@@ -1,4 +1,4 @@
-// Stand-in for the ad service: it reaches no ad network and only keeps whether the banner shows.
+// Stand-in for the ad service: it only keeps whether the banner shows.
 using UnityEngine;
 
 public class AdManager : MonoBehaviour

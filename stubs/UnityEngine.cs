@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: only the members that src/ and example/ call. It draws and plays nothing.
+// Stand-in for the Unity engine: only the members called here. It draws and plays nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -49,7 +49,7 @@ public class GameObject : Object
 
     public T GetComponentInChildren<T>() where T : Component
     {
-        return (T)components.Find(component => component is T);
+        return activeInHierarchy ? (T)components.Find(component => component is T) : null;
     }
 }
 
@@ -78,7 +78,7 @@ public static class Time
     static float time;
     static readonly List<(float at, IEnumerator routine)> waiting = new();
 
-    // Runs a coroutine to its next yield; Advance goes on once its wait has passed.
+    // Runs a coroutine to its next yield; Advance resumes it when due.
     internal static void Resume(IEnumerator routine)
     {
         if (routine.MoveNext())

@@ -4,7 +4,7 @@ using SgLib;
 using UnityEngine;
 using Xunit;
 
-// One class, so that no two tests run at once against the engine's static state.
+// One class: the tests share the engine's static state.
 public class MainMenuTests
 {
     readonly MainMenuHandler menu;
@@ -31,7 +31,7 @@ public class MainMenuTests
     [InlineData("Exit,ExitNo", "MainMenu, ExitMenu;|MainMenu;")]
     [InlineData("OpenSetting,CloseSetting", "MainMenu, settingPanel;|MainMenu;")]
     [InlineData("OpenStore,SelectColor,StoreToMain,InAppHint", "MainMenu, StoreMenu, CharacterPanel; disabled: characterSelectionBtn\n|MainMenu, StoreMenu, ColorPanel; disabled: colorSelectionBtn\n|MainMenu;|MainMenu, StoreMenu, inAppHintPanel; disabled: inAppHintBtn\n")]
-    [InlineData("ShowCoinShortage,InAppCoin,wait 0.5", "MainMenu, coinShortagePanel (Show);|MainMenu, StoreMenu, inAppCoinsPanel, coinShortagePanel (Hide); disabled: inAppCoinBtn\n|MainMenu, StoreMenu, inAppCoinsPanel;")]
+    [InlineData("ShowCoinShortage,InAppCoin,wait 0.5,InAppCoin", "MainMenu, coinShortagePanel (Show);|MainMenu, StoreMenu, inAppCoinsPanel, coinShortagePanel (Hide); disabled: inAppCoinBtn\n|MainMenu, StoreMenu, inAppCoinsPanel;|MainMenu, StoreMenu, inAppCoinsPanel;")]
     [InlineData("ShowCoinRewardedPanel,HideCoinRewardedPanel,wait 0.25,wait 0.25", "MainMenu, coinsRewardPanel (Show);|MainMenu, coinsRewardPanel (Hide);|MainMenu, coinsRewardPanel (Hide);|MainMenu;")]
     [InlineData("ShowHintRewardedPanel,HideHintRewardedPanel,wait 0.5", "MainMenu, hintRewardPanel (Show);|MainMenu, hintRewardPanel (Hide);|MainMenu;")]
     public void PressesShowTheirPanels(string presses, string screens)
